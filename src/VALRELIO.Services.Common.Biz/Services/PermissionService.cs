@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using VALRELIO.Runtime.DataObject.Entity;
+using VALRELIO.Runtime.Metadata.Model.BizComponent;
+using VALRELIO.Runtime.Metadata.Model.UI;
+using VALRELIO.Auth.Permission;
+using VALRELIO.Auth.Permission.Caching;
+using VALRELIO.Auth.Permission.Impl;
+using VALRELIO.Runtime.DataObject;
+using System;
+using VALRELIO.Runtime.Core.Loaders;
+using VALRELIO.Runtime.Metadata.Engine;
+
+namespace VALRELIO.Services.Common.Services
+{
+    [Business(METADATA_NAME, MetadataRuntimeType.Biz)]
+    public class PermissionService : AbstractPermissionService
+    {
+        protected override bool ActionDemand(string bizCompName, string pageName,
+                                         string state, string actionName,
+                                         object id)
+        {
+            AuthKey authKey = new UIObjectAuthKey
+            {
+                BizComponentName = bizCompName,
+                PageName = pageName,
+                PageState = state,
+                PageAction = actionName
+            };
+            return Demand(authKey, id);
+        }
+
+        protected override bool AuthItemDemandByEntity(string bizCompName, 
+                                        string authItemName,
+                                        VALRELIOEntity entity)
+        {
+            AuthKey authKey = new BizCompAuthKey
+            {
+                BizComponentName = bizCompName,
+                AuthItemName = authItemName,
+            };
+            return Demand(authKey, entity);
+        }
+
+        protected override bool AuthItemDemandById(string bizCompName, 
+                                        string authItemName,
+                                        object id)
+        {
+            AuthKey authKey = new BizCompAuthKey
+            {
+                BizComponentName = bizCompName,
+                AuthItemName = authItemName,
+            };
+            return Demand(authKey, id);
+        }
+
+        protected override string[] GetPageAuthActionList(string bizCompName,
+            string pageName)
+        {
+            var pageInfo = MetadataEngineFactory.Engine.TryGetObject<IPageInfo>(pageName);
+            if(pageInfo == null || pageInfo.Actions.Count == 0)
+            {
+                return new string[0];
+            }
+            var acitons = pageInfo.Actions.ToArray();
+            var authKey = new UIObjectAuthKey
+                {
+                    BizComponentName = bizCompName,
+                    PageName = pageName
+                };
+            var list = new List<string>();
+            foreach (var item in acitons)
+            {
+                authKey.PageAction = item.Name;
+                var contains = PermissionCache.Contains(authKey);
+                if(contains)
+                {
+                    list.Add(item.Name);
+                }
+            }
+            return list.ToArray();
+        }
+
+        private static bool Demand(AuthKey authKey, object value)
+        {
+            var authItem = PermissionCache.GetAuthItem(authKey);
+            if (authItem == null)
+            {
+                return false;
+            }
+            if (value is VALRELIOEntity)
+            {
+                new PropertysCheckInfo(value as VALRELIOEntity);
+            }
+            using (var scope = new AuthCodeScope(authItem, false, null))
+            {
+                var result = PermissionUtils.PermissionAssert(authItem);
+                if (!result)
+                {
+                    return false;
+                }
+                if (value != null)
+                {
+                    var label = authItem.Label;
+                    if (label == AuthItemLabel.DataOperation)
+                    {
+                        return true;
+                    }
+                    scope.LoadPermissionData();
+                    return PermissionUtils.CheckDataOperationPermission(value, false);
+                }
+            }
+            return true;
+        }
+    }
+}
