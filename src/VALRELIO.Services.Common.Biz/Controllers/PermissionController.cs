@@ -48,9 +48,8 @@ namespace VALRELIO.Services.Common.Controllers
         {
             IPermissionService permissionService =
                 new PermissionService();
-            var result = permissionService.GetPageAuthActionList(bizCompName,
-                                                                 pageName);
-            return result;
+            return permissionService.GetPageAuthActionList(bizCompName,
+                                                           pageName);
         }
     }
 }

@@ -48,8 +48,7 @@ namespace VALRELIO.Services.Common.Services
         [Generated]
         bool IModuleTreeService.IsExistByFullCode(string fullCode)
         {
-            var result = IsExistByFullCode(fullCode);
-            return result;
+            return IsExistByFullCode(fullCode);
         }
 
         [Generated]
@@ -59,9 +58,7 @@ namespace VALRELIO.Services.Common.Services
         ModuleTree[] IModuleTreeService.QueryModuleTreeByFilter(
             string fullCode, int queryLevel, Filter filter, string tag)
         {
-            var result = QueryModuleTreeByFilter(fullCode, queryLevel, filter,
-                                                 tag);
-            return result;
+            return QueryModuleTreeByFilter(fullCode, queryLevel, filter, tag);
         }
 
         [Generated]
@@ -72,8 +69,7 @@ namespace VALRELIO.Services.Common.Services
         ModuleTree[] IModuleTreeService.QueryModuleTreeFromRoot(
             int queryLevel, Filter filter, string tag)
         {
-            var result = QueryModuleTreeFromRoot(queryLevel, filter, tag);
-            return result;
+            return QueryModuleTreeFromRoot(queryLevel, filter, tag);
         }
 
         [Generated]
@@ -84,8 +80,7 @@ namespace VALRELIO.Services.Common.Services
         ModuleTree[] IModuleTreeService.QueryModulTree(
             string fullCode, string tag)
         {
-            var result = QueryModulTree(fullCode, tag);
-            return result;
+            return QueryModulTree(fullCode, tag);
         }
 
         [Generated]
@@ -94,8 +89,7 @@ namespace VALRELIO.Services.Common.Services
         [Generated]
         ModuleTree[] IModuleTreeService.QueryModuleByPid(long pid, string tag)
         {
-            var result = QueryModuleByPid(pid, tag);
-            return result;
+            return QueryModuleByPid(pid, tag);
         }
 
         [Generated]

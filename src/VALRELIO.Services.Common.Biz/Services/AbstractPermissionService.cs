@@ -24,8 +24,7 @@ namespace VALRELIO.Services.Common.Services
         bool IPermissionService.ActionDemand(string bizCompName, string pageName,
                                               string state, string actionName, object id)
         {
-            var result = ActionDemand(bizCompName, pageName, state, actionName, id);
-            return result;
+            return ActionDemand(bizCompName, pageName, state, actionName, id);
         }
 
         [Generated]
@@ -35,8 +34,7 @@ namespace VALRELIO.Services.Common.Services
         [Generated]
         string[] IPermissionService.GetPageAuthActionList(string bizCompName, string pageName)
         {
-            var result = GetPageAuthActionList(bizCompName, pageName);
-            return result;
+            return GetPageAuthActionList(bizCompName, pageName);
         }
 
         [Generated]
@@ -46,8 +44,7 @@ namespace VALRELIO.Services.Common.Services
         bool IPermissionService.AuthItemDemandById(string bizCompName, string authItemName,
                                               object id)
         {
-            var result = AuthItemDemandById(bizCompName, authItemName, id);
-            return result;
+            return AuthItemDemandById(bizCompName, authItemName, id);
         }
 
         [Generated]
@@ -58,8 +55,7 @@ namespace VALRELIO.Services.Common.Services
         bool IPermissionService.AuthItemDemandByEntity(string bizCompName, string authItemName,
                                               VALRELIOEntity entity)
         {
-            var result = AuthItemDemandByEntity(bizCompName, authItemName, entity);
-            return result;
+            return AuthItemDemandByEntity(bizCompName, authItemName, entity);
         }
 
         [Generated]

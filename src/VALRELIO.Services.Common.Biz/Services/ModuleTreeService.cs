@@ -54,12 +54,9 @@ namespace VALRELIO.Services.Common.Services
 
         private ModuleTree GetNodeByFullCode(string typeName, string fullCode)
         {
-            var query =
-                (IEntityQuery)
-                QueryFactory.Create(typeName, "default");
+            var query = QueryFactory.Create(typeName, "default");
             query.AddCondition(Condition.Equal("FullCode", fullCode));
-            var destNode = EntityServiceUtils.SelectEntity<ModuleTree>(DataSourceName, query);
-            return destNode;
+            return EntityServiceUtils.SelectEntity<ModuleTree>(DataSourceName, query);
         }
 
         private long GetNodeParentID(string typeName, string fullCode)
@@ -224,18 +221,16 @@ namespace VALRELIO.Services.Common.Services
         {
             var statusFilter = criteria.Filter & Filter.Equal("Status", 0);
             var tagFilter = Tag2Filter(ModuleTree.ALL);
-            var result = base.GetEntityList(criteria.SetFilter(statusFilter &
-                                                          tagFilter));
-            return result;
+            return base.GetEntityList(criteria.SetFilter(statusFilter &
+                                                         tagFilter));
         }
 
         protected override int GetEntityListCount(Criteria criteria)
         {
             var statusFilter = criteria.Filter & Filter.Equal("Status", 0);
             var tagFilter = Tag2Filter(ModuleTree.ALL);
-            var result = base.GetEntityListCount(criteria.SetFilter(statusFilter &
-                                                               tagFilter));
-            return result;
+            return base.GetEntityListCount(criteria.SetFilter(statusFilter &
+                                                              tagFilter));
         }
 
         protected override IList<ModuleTree> QueryNodeByFilter(string fullCode,
@@ -261,8 +256,7 @@ namespace VALRELIO.Services.Common.Services
 
         protected override bool IsExistByFullCode(string fullCode)
         {
-            var destNode = GetNodeByFullCode(METADATA_NAME, fullCode);
-            return destNode != null;
+            return GetNodeByFullCode(METADATA_NAME, fullCode) != null;
         }
     }
 }

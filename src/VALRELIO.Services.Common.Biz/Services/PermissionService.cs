@@ -61,18 +61,16 @@ namespace VALRELIO.Services.Common.Services
             {
                 return new string[0];
             }
-            var acitons = pageInfo.Actions.ToArray();
             var authKey = new UIObjectAuthKey
                 {
                     BizComponentName = bizCompName,
                     PageName = pageName
                 };
             var list = new List<string>();
-            foreach (var item in acitons)
+            foreach (var item in pageInfo.Actions)
             {
                 authKey.PageAction = item.Name;
-                var contains = PermissionCache.Contains(authKey);
-                if(contains)
+                if(PermissionCache.Contains(authKey))
                 {
                     list.Add(item.Name);
                 }
@@ -93,15 +91,13 @@ namespace VALRELIO.Services.Common.Services
             }
             using (var scope = new AuthCodeScope(authItem, false, null))
             {
-                var result = PermissionUtils.PermissionAssert(authItem);
-                if (!result)
+                if (!PermissionUtils.PermissionAssert(authItem))
                 {
                     return false;
                 }
                 if (value != null)
                 {
-                    var label = authItem.Label;
-                    if (label == AuthItemLabel.DataOperation)
+                    if (authItem.Label == AuthItemLabel.DataOperation)
                     {
                         return true;
                     }
