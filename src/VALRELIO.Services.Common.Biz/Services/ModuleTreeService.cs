@@ -72,10 +72,10 @@ namespace VALRELIO.Services.Common.Services
                 }
                 return GetNodeParentID(typeName, fullCode);
             }
-            var destNode2 = GetNodeByFullCode(typeName, fullCode);
-            if (destNode2 != null)
+            var rootNode = GetNodeByFullCode(typeName, fullCode);
+            if (rootNode != null)
             {
-                return destNode2.ID;
+                return rootNode.ID;
             }
             return 0;
         }
@@ -110,27 +110,27 @@ namespace VALRELIO.Services.Common.Services
 
         protected override int UpdateEntity(ModuleTree entity)
         {
-            ValidatorTag(entity);
+            NormalizeTag(entity);
             return base.UpdateEntity(entity);
         }
 
         protected override long InsertEntity(ModuleTree entity)
         {
-            ValidatorTag(entity);
+            NormalizeTag(entity);
             return base.InsertEntity(entity);
         }
 
         protected override int SaveChanges(ModuleTree entity)
         {
-            ValidatorTag(entity);
+            NormalizeTag(entity);
             return base.SaveChanges(entity);
         }
 
-        private static void ValidatorTag(ModuleTree queryNode)
+        private static void NormalizeTag(ModuleTree node)
         {
-            if(queryNode != null)
+            if(node != null)
             {
-                var tag = queryNode.Tag;
+                var tag = node.Tag;
                 if(string.IsNullOrEmpty(tag))
                 {
                     tag = ",all,";
@@ -143,7 +143,7 @@ namespace VALRELIO.Services.Common.Services
                 {
                     tag += ",";
                 }
-                queryNode.Tag = tag;
+                node.Tag = tag;
             }
         }
 
