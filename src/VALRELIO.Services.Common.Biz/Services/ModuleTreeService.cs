@@ -151,7 +151,7 @@ namespace VALRELIO.Services.Common.Services
             int queryLevel, Filter filter, string tag)
         {
             var tagFilter = Tag2Filter(tag);
-            var safeFilter = tagFilter & filter & Filter.Equal("Status", 0);
+            var safeFilter = tagFilter & filter & Filter.Equal(ModuleTree.P_Status, 0);
             return base.QueryNodeByFilter(fullCode, queryLevel, safeFilter).ToArray();
         }
 
@@ -159,14 +159,14 @@ namespace VALRELIO.Services.Common.Services
             int queryLevel, Filter filter, string tag)
         {
             var tagFilter = Tag2Filter(tag);
-            var safeFilter = tagFilter & filter & Filter.Equal("Status", 0);
+            var safeFilter = tagFilter & filter & Filter.Equal(ModuleTree.P_Status, 0);
             return base.QueryFromRoot(queryLevel, safeFilter).ToArray();
         }
 
         protected override ModuleTree[] QueryModulTree(string fullCode, string tag)
         {
             var tagFilter = Tag2Filter(tag);
-            var safeFilter = tagFilter & Filter.Equal("Status", 0);
+            var safeFilter = tagFilter & Filter.Equal(ModuleTree.P_Status, 0);
             return base.QueryNodeByFilter(fullCode, -1, safeFilter).ToArray();
         }
 
@@ -219,7 +219,7 @@ namespace VALRELIO.Services.Common.Services
 
         protected override IList<ModuleTree> GetEntityList(Criteria criteria)
         {
-            var statusFilter = criteria.Filter & Filter.Equal("Status", 0);
+            var statusFilter = criteria.Filter & Filter.Equal(ModuleTree.P_Status, 0);
             var tagFilter = Tag2Filter(ModuleTree.ALL);
             return base.GetEntityList(criteria.SetFilter(statusFilter &
                                                          tagFilter));
@@ -227,7 +227,7 @@ namespace VALRELIO.Services.Common.Services
 
         protected override int GetEntityListCount(Criteria criteria)
         {
-            var statusFilter = criteria.Filter & Filter.Equal("Status", 0);
+            var statusFilter = criteria.Filter & Filter.Equal(ModuleTree.P_Status, 0);
             var tagFilter = Tag2Filter(ModuleTree.ALL);
             return base.GetEntityListCount(criteria.SetFilter(statusFilter &
                                                               tagFilter));
